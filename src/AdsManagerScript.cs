@@ -41,6 +41,7 @@ public class AdsManagerScript : MonoBehaviour {
 	}
 
 	void Start() {
+		DefineDaldador();
 	}
 
 
@@ -65,6 +66,7 @@ public class AdsManagerScript : MonoBehaviour {
 	}
 
 	public void reloadAds(){
+		RequestInterstitial(daldador ? DALDADOR_ADMOB : ZENVATRA_ADMOB);
 	}
 
 
@@ -177,15 +179,38 @@ public class AdsManagerScript : MonoBehaviour {
 	}
 
 	public void ShowRewardedUnlock(UnlockLevelScript tmp){
+		unlockLevel = tmp;
+		currRewarded = Rewarded.level;
+		if(IsRewardedReady()){
+			CancelPause();
+			rewardBasedVideo.Show();
+		}
 	}
 
 	public void ShowRez(PanelRezScript tmp){
+		panelRez = tmp;
+		currRewarded = Rewarded.rez;
+		if(IsRewardedReady()){
+			CancelPause();
+			rewardBasedVideo.Show();
+		}
 	}
 
 	public void ShowBoost(PanelBoostScript tmp){
+		panelBoost = tmp;
+		currRewarded = Rewarded.boost;
+		if(IsRewardedReady()){
+			CancelPause();
+			rewardBasedVideo.Show();
+		}
 	}
 
 	public void ShowAd(){
+		if(PlayerPrefs.GetInt("deviceSystemXY",0) != 42 && interstitial != null && interstitial.IsLoaded() && Time.time >= startTime + time_between_two_ads){
+			startTime = (int)Time.time;
+			interstitial.Show();
+			reloadAds();
+		}
 	}
 
 }

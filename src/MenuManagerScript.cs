@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 using PsychoticLab;
 using Firebase.Analytics;
 
@@ -160,6 +161,13 @@ public class MenuManagerScript : MonoBehaviour {
             FirebaseAnalytics.LogEvent("Show_settings", new Parameter("from", "normal"));
     }
     
+	public void LaunchLevel(int level){
+		settings.lastLevel = level;
+		settings.challenge = false;
+		PlayerPrefs.SetInt("LastLevelLaunch", level);
+		SceneManager.LoadScene("level_" + level);
+	}
+
 	private void ResetOnglets(){
         foreach(ButtonMenuScript button in onglets){
 			button.Reset();

@@ -76,6 +76,14 @@ public class MissionsDataScript : MonoBehaviour {
     {
         RefreshReference();
     }
+    void OnEnable()
+    {
+        SceneManager.sceneLoaded += OnLevelFinishedLoading;
+    }
+    void OnDisable()
+    {
+        SceneManager.sceneLoaded -= OnLevelFinishedLoading;
+    }
     /// <summary>
     /// The Missions object belongs to the loaded level while this holder outlives it, so the
     /// reference is fetched again.

@@ -93,6 +93,18 @@ public class NotificationScript : MonoBehaviour
 
     public void LifeNotifications()
     {
+        // Lives are full at 10, one more every 900 s (LifeSettingsScript's lifeFrequency).
+        int seconds = (10 - GameObject.Find("GameSettings").GetComponent<GameSettingsScript>().MyLife) * 900;
+
+        EtceteraAndroid.cancelNotification(notificationID_day0);
+
+        AndroidNotificationConfiguration config0 = new AndroidNotificationConfiguration(seconds, textNotif, string.Empty, string.Empty)
+        {
+            smallIcon = "small_icon",
+            largeIcon = "large_icon"
+        };
+
+        notificationID_day0 = EtceteraAndroid.scheduleNotification(config0);
     }
 
     public void CancelALL()

@@ -103,6 +103,7 @@ public class PanelEndScript : MonoBehaviour {
 
     public void Rate()
     {
+        Application.OpenURL("market://details?id=" + Application.identifier);
     }
 
     public void OnEnable ()

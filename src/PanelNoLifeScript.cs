@@ -46,7 +46,7 @@ public class PanelNoLifeScript : MonoBehaviour {
 		{
 			priceButton.color = colorRed;
 		}else{
-			priceButton.color = colorRed;
+			priceButton.color = Color.white;
 		}
 
 		mainGO.SetActive(true);

@@ -34,6 +34,8 @@ public class PanelRateScript : MonoBehaviour
 
     public void Rate()
     {
+        Application.OpenURL("market://details?id=" + Application.identifier);
+        mainGO.SetActive(false);
     }
 
     public void Later()

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ShieldPlayerScript : MonoBehaviour {
+
+	public static bool active;
+}

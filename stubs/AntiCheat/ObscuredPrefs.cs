@@ -1,0 +1,18 @@
+// Stand-in for the Anti-Cheat Toolkit's ObscuredPrefs: the values are stored plainly in PlayerPrefs.
+using UnityEngine;
+
+namespace CodeStage.AntiCheat.ObscuredTypes
+{
+	public static class ObscuredPrefs
+	{
+		public static int GetInt(string key, int defaultValue = 0)
+		{
+			return PlayerPrefs.GetInt(key, defaultValue);
+		}
+
+		public static void SetInt(string key, int value)
+		{
+			PlayerPrefs.SetInt(key, value);
+		}
+	}
+}
