@@ -9,7 +9,7 @@ using Xunit;
 
 static class Play
 {
-	public static readonly string Prefs = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.txt");
+	public static readonly string Prefs = Path.Combine(AppContext.BaseDirectory, "playerprefs-tests.txt");
 
 	/// <summary>A new process, past the loading screen: the prefs file is kept only when keepProgress.</summary>
 	public static void Start(bool keepProgress = false)
