@@ -166,6 +166,11 @@ public static class Scenes
 	static void Level()
 	{
 		MedalReference();
+		// LevelData first: the others' Awake reads the level it sets in its own.
+		GameObject end = Make("PanelEnd", null, false);
+		Add<PanelEndScript>(end);
+		GameObject levelData = Make("LevelData");
+		Add<LevelDataScript>(levelData, l => l.panelEnd = end);
 		GameObject player = Make("Voulpy");
 		player.tag = "Player";
 		player.AddComponent<CharacterController>().isGrounded = true;
@@ -198,10 +203,6 @@ public static class Scenes
 		Add<PanelNoLifeScript>(Make("PanelNoLife"), p => { p.panelGems = gems; p.colorRed = Color.red; }).mainGO.SetActive(false);
 		Add<PanelBoostScript>(Make("PanelBoost"));
 		Add<PanelManagerScript>(Make("PanelManager"));
-		GameObject end = Make("PanelEnd", null, false);
-		Add<PanelEndScript>(end);
-		GameObject levelData = Make("LevelData");
-		Add<LevelDataScript>(levelData, l => l.panelEnd = end);
 		NitroRewardScript reward = Add<NitroRewardScript>(Make("NitroReward", null, false), r => r.animNitro = new Animator[0], 5);
 		foreach (GameObject item in reward.allNitroGold) item.SetActive(false);
 

@@ -180,25 +180,21 @@ public class AdsManagerScript : MonoBehaviour {
 
 	public void ShowRewardedUnlock(UnlockLevelScript tmp){
 		unlockLevel = tmp;
-		currRewarded = Rewarded.level;
-		if(IsRewardedReady()){
-			CancelPause();
-			rewardBasedVideo.Show();
-		}
+		ShowRewarded(Rewarded.level);
 	}
 
 	public void ShowRez(PanelRezScript tmp){
 		panelRez = tmp;
-		currRewarded = Rewarded.rez;
-		if(IsRewardedReady()){
-			CancelPause();
-			rewardBasedVideo.Show();
-		}
+		ShowRewarded(Rewarded.rez);
 	}
 
 	public void ShowBoost(PanelBoostScript tmp){
 		panelBoost = tmp;
-		currRewarded = Rewarded.boost;
+		ShowRewarded(Rewarded.boost);
+	}
+
+	void ShowRewarded(Rewarded kind){
+		currRewarded = kind;
 		if(IsRewardedReady()){
 			CancelPause();
 			rewardBasedVideo.Show();
