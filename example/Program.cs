@@ -33,7 +33,8 @@ public static class Program
 				Host.Trigger(Active(words[1]), GameObject.Find("Voulpy").GetComponent<CharacterController>(), true);
 				break;
 			case "set":
-				Set(Host.FindAny(words[1]), words[2], words.Length > 3 ? words[3] : "");
+				if (Host.FindAny(words[1])) Set(Host.FindAny(words[1]), words[2], words.Length > 3 ? words[3] : "");
+				else Console.Error.WriteLine("no object " + words[1]);
 				break;
 			case "wait":
 				Host.Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
