@@ -214,7 +214,6 @@ public class GameSettingsScript : MonoBehaviour {
 	public int MyLife{
 		get{ return life;}
 		set{ life =value;
-			life = 10;
 
 			ObscuredPrefs.SetInt("mylife",life);
 

@@ -77,7 +77,7 @@ public class LevelUnlockManagerScript : MonoBehaviour {
 						unlockLevel++;
 						// Only the last pending level is kept. JustUnlock animates that one alone.
 						lastPos = i;
-						menuManager.PosContentMap(i);
+						menuManager.PosContentMap(i + 1);
 						Invoke("JustUnlock",0.5f);
 
 						PlayerPrefs.SetInt("unlock_level_"+(i+1),1);

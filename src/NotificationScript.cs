@@ -96,6 +96,7 @@ public class NotificationScript : MonoBehaviour
         // Lives are full at 10, one more every 900 s (LifeSettingsScript's lifeFrequency).
         int seconds = (10 - GameObject.Find("GameSettings").GetComponent<GameSettingsScript>().MyLife) * 900;
 
+        notificationID_day0 = PlayerPrefs.GetInt("notificationID_day0", -1);
         EtceteraAndroid.cancelNotification(notificationID_day0);
 
         AndroidNotificationConfiguration config0 = new AndroidNotificationConfiguration(seconds, textNotif, string.Empty, string.Empty)
@@ -105,6 +106,7 @@ public class NotificationScript : MonoBehaviour
         };
 
         notificationID_day0 = EtceteraAndroid.scheduleNotification(config0);
+        PlayerPrefs.SetInt("notificationID_day0", notificationID_day0);
     }
 
     public void CancelALL()
