@@ -158,6 +158,7 @@ public static class Scenes
 			Add<LevelTextBonusScript>(text, l => l.currBonus = bonus);
 		}
 		Add<SettingsScript>(Make("Panel_settings"));
+		Add<PanelBoostScript>(Make("PanelBoost"));
 		Add<PanelManagerScript>(Make("PanelManager"));
 		Add<LoopSpriteScript>(Make("LoopSprite"), l => l.allSprite = new[] { "01", "02", "03" }.Select(Resources.Load<Sprite>).ToArray());
 		Add<OSHiderScript>(Make("OSHider"));
@@ -201,7 +202,6 @@ public static class Scenes
 		GameObject panelRez = Make("PanelRez");
 		Add<PanelRezScript>(panelRez, p => { p.panelGems = gems; p.panelPause = pause; p.meshRenderer = new MeshRenderer[0]; p.allRespawn = new Transform[0]; });
 		Add<PanelNoLifeScript>(Make("PanelNoLife"), p => { p.panelGems = gems; p.colorRed = Color.red; }).mainGO.SetActive(false);
-		Add<PanelBoostScript>(Make("PanelBoost"));
 		Add<PanelManagerScript>(Make("PanelManager"));
 		NitroRewardScript reward = Add<NitroRewardScript>(Make("NitroReward", null, false), r => r.animNitro = new Animator[0], 5);
 		foreach (GameObject item in reward.allNitroGold) item.SetActive(false);

@@ -95,7 +95,7 @@ public class PanelRezScript : MonoBehaviour {
 		RezMe ();
 	}
 
-	int countHide=0;
+	static int countHide=0;
 
 	void LateShow(){
 		animatorCircle.enabled = true;

@@ -285,8 +285,8 @@ namespace UnityEngine
 
 		/// <summary>
 		/// For the tests: as a new process would, sets every static field of the stand-ins and of the
-		/// assemblies built on them (but the caller's) back to the value it had at the first call, and
-		/// empties the world. Static state of the stand-ins is kept in fields that start empty or null.
+		/// assemblies built on them (but the caller's, whose references are all loaded first) back to the
+		/// value it had at the first call, and empties the world. Static state of the stand-ins is kept in fields that start empty or null.
 		/// </summary>
 		public static void Restart()
 		{
@@ -294,6 +294,11 @@ namespace UnityEngine
 			{
 				initial = new List<(FieldInfo, object)>();
 				Assembly stubs = typeof(Host).Assembly, caller = Assembly.GetCallingAssembly();
+				var pending = new Stack<Assembly>(new[] { caller });
+				var seen = new HashSet<string>();
+				while (pending.Count > 0)
+					foreach (AssemblyName name in pending.Pop().GetReferencedAssemblies())
+						if (seen.Add(name.FullName)) pending.Push(Assembly.Load(name));
 				foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
 				{
 					if (asm != stubs && (asm == caller || !asm.GetReferencedAssemblies().Any(a => a.Name == stubs.GetName().Name))) continue;

@@ -291,50 +291,32 @@ public class LevelTests
 		Assert.NotSame(run, Play.Find<LevelDataScript>("LevelData"));
 	}
 
-	[Fact]
-	public void ThreeDeclinedRevivalsShowAnInterstitial()
+	/// <summary>The player dies and lets the revival panel run out.</summary>
+	static void Decline()
 	{
-		Level(3);
-		Run(60);
-		Assert.Equal(1, Interstitials(() =>
-		{
-			for (int i = 0; i < 3; i++)
-			{
-				Die(45);
-				Run(3.5f);
-			}
-		}));
-	}
-
-	/// <summary>Three revivals declined within one frame: PanelRezScript counts them per level load.</summary>
-	static void DeclineThree()
-	{
-		PanelRezScript rez = Play.Find<PanelRezScript>("PanelRez");
-		for (int i = 0; i < 3; i++)
-		{
-			rez.Show();
-			rez.Hide();
-		}
-		Host.Wait(0.1f);
+		Die(45);
+		Run(3.5f);
 	}
 
 	[Fact]
-	public void InterstitialsWaitSixtySecondsBetweenThemAndStopOnceAdsAreRemoved()
+	public void ThirdDeclinedRevivalShowsAnInterstitialNotTwiceInSixtySecondsNorOnceAdsAreRemoved()
 	{
 		Level(3);
-		Assert.Equal(0, Interstitials(DeclineThree));
 		Run(60);
-		Assert.Equal(1, Interstitials(DeclineThree));
-		Assert.Equal(0, Interstitials(DeclineThree));
+		Assert.Equal(0, Interstitials(() => { Decline(); Decline(); }));
+		Assert.Equal(1, Interstitials(Decline));
+		Assert.Equal(0, Interstitials(Decline));
 		Run(60);
 		PlayerPrefs.SetInt("deviceSystemXY", 42);
-		Assert.Equal(0, Interstitials(DeclineThree));
+		Assert.Equal(0, Interstitials(Decline));
+		PlayerPrefs.SetInt("deviceSystemXY", 0);
+		Assert.Equal(1, Interstitials(Decline));
 	}
 
 	[Fact]
 	public void RewardedVideoForABoostGivesOneShieldSleepAndSpeed()
 	{
-		Level(3);
+		PastTutorial();
 		GameSettingsScript settings = Play.Settings;
 		Play.Find<PanelBoostScript>("PanelBoost").RewardedAds();
 		Assert.Equal(new[] { 4, 4, 4 }, new[] { settings.MyShield, settings.MySleep, settings.MySpeed });
