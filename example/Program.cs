@@ -73,9 +73,10 @@ public static class Program
 		return s;
 	}
 
-	/// <summary>The inspector: a public field or property (or a part of a vector, as velocity.y) of one of the object's components.</summary>
+	/// <summary>The inspector: the object's active box, or a public field or property (or a part of a vector, as velocity.y) of one of the object's components.</summary>
 	static void Set(GameObject g, string member, string value)
 	{
+		if (member == "active") { g.SetActive(bool.Parse(value)); return; }
 		string[] path = member.Split('.');
 		foreach (Component c in g.GetComponents<Component>())
 		{

@@ -146,8 +146,10 @@ public static class Scenes
 		menu.panelChallenge = Add<PanelChallengeScript>(Make("PanelChallenge"), p =>
 		{
 			p.goldRewards = new[] { 100, 300, 1000 }; p.cardsRewards = new[] { 1, 3, 5 }; p.boostRewards = new[] { 1, 2, 3 };
+			p.notifChallenge = menu.shopCardsScript.notifChallenge;
 		});
 		menu.panelChallenge.loading.SetActive(false);
+		foreach (GameObject mark in menu.panelChallenge.allValid) mark.SetActive(false);
 		NotificationScript notification = Add<NotificationScript>(Make("Notification"));
 		Add<LifeSettingsScript>(Make("LifeSettings"), l => l.notificationsScript = notification).goTime.SetActive(false);
 		Add<NotificationMenuScript>(Make("NotificationMenu")).notifCard.SetActive(false);
@@ -169,7 +171,9 @@ public static class Scenes
 		MedalReference();
 		// LevelData first: the others' Awake reads the level it sets in its own.
 		GameObject end = Make("PanelEnd", null, false);
-		Add<PanelEndScript>(end);
+		PanelEndScript panelEnd = Add<PanelEndScript>(end);
+		panelEnd.newRecordText.SetActive(false);
+		panelEnd.imageEmerald.color = Color.clear;
 		GameObject levelData = Make("LevelData");
 		Add<LevelDataScript>(levelData, l => l.panelEnd = end);
 		GameObject player = Make("Voulpy");
@@ -201,7 +205,9 @@ public static class Scenes
 		pause.mainGO.SetActive(false);
 		GameObject panelRez = Make("PanelRez");
 		Add<PanelRezScript>(panelRez, p => { p.panelGems = gems; p.panelPause = pause; p.meshRenderer = new MeshRenderer[0]; p.allRespawn = new Transform[0]; });
-		Add<PanelNoLifeScript>(Make("PanelNoLife"), p => { p.panelGems = gems; p.colorRed = Color.red; }).mainGO.SetActive(false);
+		PanelNoLifeScript noLife = Add<PanelNoLifeScript>(Make("PanelNoLife"), p => { p.panelGems = gems; p.colorRed = Color.red; });
+		noLife.mainGO.SetActive(false);
+		noLife.loadingGO.SetActive(false);
 		Add<PanelManagerScript>(Make("PanelManager"));
 		NitroRewardScript reward = Add<NitroRewardScript>(Make("NitroReward", null, false), r => r.animNitro = new Animator[0], 5);
 		foreach (GameObject item in reward.allNitroGold) item.SetActive(false);

@@ -39,6 +39,9 @@ public class LevelDataScript : MonoBehaviour {
 	void Start () {
 		startTime = Time.time;
 		TimerStart = true;
+
+		if(settings.MyLife <= 0)
+			GameObject.Find("PanelNoLife").GetComponent<PanelNoLifeScript>().Open();
 	}
 
 	/// <summary>
@@ -51,9 +54,11 @@ public class LevelDataScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The death stands: the level starts over.
+	/// The death stands: it costs a life and the level starts over.
 	/// </summary>
 	public void ValidDeath () {
+		if(settings.MyLife > 0)
+			settings.MyLife--;
 		SceneManager.LoadScene(SceneManager.GetActiveScene().name);
 	}
 

@@ -93,11 +93,14 @@ public class NotificationScript : MonoBehaviour
 
     public void LifeNotifications()
     {
-        // Lives are full at 10, one more every 900 s (LifeSettingsScript's lifeFrequency).
-        int seconds = (10 - GameObject.Find("GameSettings").GetComponent<GameSettingsScript>().MyLife) * 900;
+        // Lives are full at 10: the next one at LifeSettingsScript's deadline, then one every 900 s (its lifeFrequency).
+        System.DateTime deadline = System.DateTime.FromBinary(System.Convert.ToInt64(PlayerPrefs.GetString("lifeValue", "0")));
+        int seconds = (int)System.Math.Ceiling((deadline - System.DateTime.Now).TotalSeconds) + (9 - GameObject.Find("GameSettings").GetComponent<GameSettingsScript>().MyLife) * 900;
 
         notificationID_day0 = PlayerPrefs.GetInt("notificationID_day0", -1);
         EtceteraAndroid.cancelNotification(notificationID_day0);
+        if (seconds <= 0)
+            return;
 
         AndroidNotificationConfiguration config0 = new AndroidNotificationConfiguration(seconds, textNotif, string.Empty, string.Empty)
         {

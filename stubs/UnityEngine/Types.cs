@@ -43,6 +43,7 @@ namespace UnityEngine
 		public static Color white { get { return new Color(1, 1, 1); } }
 		public static Color red { get { return new Color(1, 0, 0); } }
 		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f); } }
+		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
 	}
 

@@ -208,10 +208,11 @@ public class LevelTests
 	{
 		Level(2);
 		GameSettingsScript settings = Play.Settings;
-		PanelNoLifeScript panel = Play.Find<PanelNoLifeScript>("PanelNoLife");
-		settings.life = 0;
+		settings.MyLife = 1;
 		settings.MyDiamond = 11;
-		panel.Open();
+		Decline();
+		PanelNoLifeScript panel = Play.Find<PanelNoLifeScript>("PanelNoLife");
+		Assert.Equal(0, settings.MyLife);
 		Assert.True(panel.mainGO.activeSelf);
 		Assert.Equal(Color.red, panel.priceButton.color);
 		panel.BuyLife();

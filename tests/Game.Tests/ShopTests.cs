@@ -229,9 +229,13 @@ public class ShopTests
 		PanelChallengeScript panel = Play.Find<PanelChallengeScript>("PanelChallenge");
 		GameSettingsScript s = Play.Settings;
 		(int start, int[] amounts) = Reward(panel, s);
+		GameObject badge = Play.Find<ShopCardsScript>("ShopCards").notifChallenge;
+		Assert.True(badge.activeSelf);
+		Assert.False(panel.allValid[0].activeSelf);
 		PlayerPrefs.SetInt("newDayChallenge", 0);
 		PlayerPrefs.SetInt("lastChallenge", 0);
 		panel.Refresh();
+		Assert.False(badge.activeSelf);
 		Host.Wait(0.9f);
 		Assert.Equal(start, Reward(panel, s).have);
 		Host.Wait(0.2f);
@@ -314,10 +318,20 @@ public class ShopTests
 			PlayerPrefs.SetInt("mylife", 4);
 			PlayerPrefs.SetString("lifeValue", Stamp(DateTime.Now.AddMinutes(10)));
 		});
-		Assert.Equal(new long[] { 86400, 3 * 86400, 7 * 86400, 6 * 900 }, Scheduled());
+		long[] days = { 86400, 3 * 86400, 7 * 86400 };
+		Assert.Equal(days, Scheduled().Take(3));
+		Assert.InRange(Scheduled()[3], 600 + 5 * 900 - 1, 600 + 5 * 900);
 		Play.Find<MenuManagerScript>("MenuManager").LaunchLevel(1);
 		Host.Frame();
 		Play.Load("menu");
-		Assert.Single(Scheduled(), 6 * 900L);
+		Assert.InRange(Assert.Single(Scheduled().Skip(3)), 600 + 5 * 900 - 2, 600 + 5 * 900);
+
+		Restart(() =>
+		{
+			PlayerPrefs.SetInt("mylife", 9);
+			PlayerPrefs.SetString("lifeValue", Stamp(DateTime.Now.AddSeconds(-10)));
+		});
+		Assert.Equal(10, Play.Settings.MyLife);
+		Assert.Equal(days, Scheduled());
 	}
 }
