@@ -34,6 +34,7 @@ public static class LanguageScript {
 			case 74: return "Share with";
 			case 92: return "New levels are waiting for you!";
 			case 93: return "We miss you! Come back and play!";
+			case 94: return "A week already! Your adventure is waiting!";
 			case 121: return "No more ads";
 			case 123: return "Can you beat my time?";
 			case 126: return "Do you like the game? Please rate it!";

@@ -25,6 +25,7 @@ public class NitroRewardScript : MonoBehaviour {
 	/// </summary>
 	void OnEnable () {
 		pos = 0;
+		pulse = false;
 		StartCoroutine("DelayNitro");
 		startTime = Time.realtimeSinceStartup + timeToGetAll;
 	}

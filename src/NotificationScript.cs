@@ -81,7 +81,7 @@ public class NotificationScript : MonoBehaviour
         notificationID_day3 = EtceteraAndroid.scheduleNotification(config2);
         PlayerPrefs.SetInt("notificationID_day3", notificationID_day3);
 
-        AndroidNotificationConfiguration config3 = new AndroidNotificationConfiguration(604800, "Kraken Land 🐙", "⭐ " + LanguageScript.GetLowerString(93), string.Empty)
+        AndroidNotificationConfiguration config3 = new AndroidNotificationConfiguration(604800, "Kraken Land 🐙", "⭐ " + LanguageScript.GetLowerString(94), string.Empty)
         {
             smallIcon = "small_icon",
             largeIcon = "large_icon"

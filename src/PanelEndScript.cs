@@ -186,8 +186,8 @@ public class PanelEndScript : MonoBehaviour {
         if (missions.missionsValided[2] == 1)
         {
             starsPop(2);
-            // The three-stars achievement checks only the third mission.
-            if(googlePlay)
+            // The three-stars achievement needs all three missions of this level.
+            if(googlePlay && missions.missionsValided[0] == 1 && missions.missionsValided[1] == 1)
                 googlePlay.UnlockAchievement(GooglePlayGamesScript.achievements.stars_3);
         }
     }

@@ -142,7 +142,7 @@ public class PanelShopScript : MonoBehaviour {
 				var prompts = new [] {
 					new Parameter ("from", "gold")
 				};
-				if(!LanguageScript.chinese) FirebaseAnalytics.LogEvent("emerald_gold_medium", prompts);
+				if(!LanguageScript.chinese) FirebaseAnalytics.LogEvent("emerald_gold_large", prompts);
 			}else{
 				menuManager.GoShopGems();
 			}

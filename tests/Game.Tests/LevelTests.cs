@@ -168,6 +168,7 @@ public class LevelTests
 		Assert.Equal(new[] { 1, 0, 1 }, Enumerable.Range(0, 3).Select(i => PlayerPrefs.GetInt("level_4_" + i)));
 		Host.Wait(2);
 		Assert.Equal(new[] { "stars", null, "stars" }, end.starsSprite.Select(s => s.sprite?.name));
+		Assert.DoesNotContain("stars_3", PlayGamesPlatform.Instance.UnlockedAchievements);
 		Assert.Equal("medaille fer", end.medal.sprite.name);
 		Assert.Equal(50, PlayerPrefs.GetFloat("best_record4"), 0.05);
 		Assert.InRange(PlayGamesPlatform.Instance.Board("level_4").Single().value, 49950, 50050);
