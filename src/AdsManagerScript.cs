@@ -75,9 +75,9 @@ public class AdsManagerScript : MonoBehaviour {
 	bool daldador;
 	InterstitialAd interstitial ;
 
-	private void RequestInterstitial(string tmp){
+	private void RequestInterstitial(string unitId){
 		#if UNITY_ANDROID
-		string adUnitId = tmp;
+		string adUnitId = unitId;
 		#else
 		string adUnitId = "unexpected_platform";
 		#endif
@@ -178,18 +178,18 @@ public class AdsManagerScript : MonoBehaviour {
 			return rewardBasedVideo.IsLoaded();
 	}
 
-	public void ShowRewardedUnlock(UnlockLevelScript tmp){
-		unlockLevel = tmp;
+	public void ShowRewardedUnlock(UnlockLevelScript unlock){
+		unlockLevel = unlock;
 		ShowRewarded(Rewarded.level);
 	}
 
-	public void ShowRez(PanelRezScript tmp){
-		panelRez = tmp;
+	public void ShowRez(PanelRezScript rez){
+		panelRez = rez;
 		ShowRewarded(Rewarded.rez);
 	}
 
-	public void ShowBoost(PanelBoostScript tmp){
-		panelBoost = tmp;
+	public void ShowBoost(PanelBoostScript boost){
+		panelBoost = boost;
 		ShowRewarded(Rewarded.boost);
 	}
 

@@ -11,7 +11,7 @@ public class LifeSettingsScript : MonoBehaviour
 
     private DateTime lifeTime;
     private int lifeFrequency = 900;
-    private string str = ":";
+    private string separator = ":";
     private string zero = "0";
     private GameSettingsScript settings;
 
@@ -98,7 +98,7 @@ public class LifeSettingsScript : MonoBehaviour
             }
             valueTime.text += minutes;
 
-            valueTime.text += str;
+            valueTime.text += separator;
             if (seconds < 10)
             {
                 valueTime.text += zero;

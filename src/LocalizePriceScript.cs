@@ -40,29 +40,29 @@ public class LocalizePriceScript : MonoBehaviour
 
     public void RefreshPrice()
     {
-        IStoreController temp = Purchaser.GetController();
+        IStoreController controller = Purchaser.GetController();
 
-		if (temp == null)
+		if (controller == null)
 			return;
 
         string price = string.Empty;
 
 		if(currID == id.tier_1)
-				price =	temp.products.WithID(Purchaser.kProductIDConsumableA).metadata.localizedPriceString;
+				price =	controller.products.WithID(Purchaser.kProductIDConsumableA).metadata.localizedPriceString;
 		else if(currID == id.tier_2)
-				price =	temp.products.WithID(Purchaser.kProductIDConsumableB).metadata.localizedPriceString;
+				price =	controller.products.WithID(Purchaser.kProductIDConsumableB).metadata.localizedPriceString;
 		else if(currID == id.tier_3)
-				price =	temp.products.WithID(Purchaser.kProductIDConsumableC).metadata.localizedPriceString;
+				price =	controller.products.WithID(Purchaser.kProductIDConsumableC).metadata.localizedPriceString;
 		else if(currID == id.tier_4)
-				price =	temp.products.WithID(Purchaser.kProductIDConsumableD).metadata.localizedPriceString;
+				price =	controller.products.WithID(Purchaser.kProductIDConsumableD).metadata.localizedPriceString;
         else if (currID == id.tier_5)
-            price = temp.products.WithID(Purchaser.kProductIDConsumableE).metadata.localizedPriceString;
+            price = controller.products.WithID(Purchaser.kProductIDConsumableE).metadata.localizedPriceString;
         else if (currID == id.tier_6)
-            price = temp.products.WithID(Purchaser.kProductIDConsumableF).metadata.localizedPriceString;
+            price = controller.products.WithID(Purchaser.kProductIDConsumableF).metadata.localizedPriceString;
         else if (currID == id.tier_ads)
-            price = temp.products.WithID(Purchaser.kProductIDConsumableG).metadata.localizedPriceString;
+            price = controller.products.WithID(Purchaser.kProductIDConsumableG).metadata.localizedPriceString;
         else if(currID == id.tier_promo)
-            price = temp.products.WithID(Purchaser.kProductIDConsumableH).metadata.localizedPriceString;
+            price = controller.products.WithID(Purchaser.kProductIDConsumableH).metadata.localizedPriceString;
 
         if (myText && price != string.Empty)
         {

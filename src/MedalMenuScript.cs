@@ -17,7 +17,7 @@ public class MedalMenuScript : MonoBehaviour {
 	void Awake () {
 		// Reads the level in Awake, so worldMenu.level must already hold the inspector value.
 		level = worldMenu.level;
-		float scoreBronze = PlayerPrefs.GetFloat("best_record" + level, -1f);
+		float bestRecord = PlayerPrefs.GetFloat("best_record" + level, -1f);
 		medalReference = GameObject.Find("MedalReference").GetComponent<MedalReferenceScript>();
 		myImage = gameObject.GetComponent<Image>();
 
@@ -26,11 +26,11 @@ public class MedalMenuScript : MonoBehaviour {
 
 		// -1 means no record is saved. A lower time is better, so timer[2] is the strictest
 		// threshold.
-		if(scoreBronze != -1){
+		if(bestRecord != -1){
 			myImage.color = colors[1];
-			if(scoreBronze <= timer[2]){
+			if(bestRecord <= timer[2]){
 				myImage.sprite = Resources.Load<Sprite>("icon_gold");
-			}else if (scoreBronze <= timer[1]){
+			}else if (bestRecord <= timer[1]){
 				myImage.sprite = Resources.Load<Sprite>("medaille fer");
 			}else{
 				myImage.sprite = Resources.Load<Sprite>("medaille bois");

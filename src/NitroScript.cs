@@ -18,9 +18,9 @@ public class NitroScript : MonoBehaviour {
     private PlayerController playerController;
     private bool useNitro = false;
 	private float startTime = 0f;
-	private float currTimeGlider;
+	private float currTimeNitro;
 
-	private float maxTimeGlider;
+	private float maxTimeNitro;
 	private ActivateBonusScript activateBonusScript;
 
 	private RectTransform canvasTransform;
@@ -31,7 +31,7 @@ public class NitroScript : MonoBehaviour {
 	void Awake ()
 	{
 		// Overwritten below by the duration from the bonus settings.
-		maxTimeGlider = 1.3f;
+		maxTimeNitro = 1.3f;
 		if (GameObject.Find ("LevelData")) {
 			levelData = GameObject.Find ("LevelData").GetComponent<LevelDataScript> ();
 		}
@@ -47,13 +47,13 @@ public class NitroScript : MonoBehaviour {
         }
         redEmit = redPiment.emission;
         redEmitsmall = redPimentsmall.emission;
-        maxTimeGlider = bonusSettings.GetCurrDuration(BonusSettingsScript.bonus.nitro);
+        maxTimeNitro = bonusSettings.GetCurrDuration(BonusSettingsScript.bonus.nitro);
         speed = 25;
     }
 
 	public void GetNitro ()
 	{
-		currTimeGlider = maxTimeGlider;
+		currTimeNitro = maxTimeNitro;
 		nitroSlider.maxValue = 1;
 		nitroSlider.value = 1;
 		redEmit.enabled = true;
@@ -86,7 +86,7 @@ public class NitroScript : MonoBehaviour {
 		// Deducts the elapsed active time so a pause keeps the remainder. With 3 s left, using it
 		// for 1.2 s leaves 1.8 s.
 		if (useNitro)
-			currTimeGlider -= Time.realtimeSinceStartup - startTime;
+			currTimeNitro -= Time.realtimeSinceStartup - startTime;
 		useNitro = false;
 	}
 
@@ -111,9 +111,9 @@ public class NitroScript : MonoBehaviour {
 			// Real time, so Time.timeScale doesn't slow the countdown.
 			float runTime = Time.realtimeSinceStartup - startTime;
 
-			if (runTime < currTimeGlider) {
+			if (runTime < currTimeNitro) {
 				// With a maximum of 3, 1.8 remaining and 0.6 run, the slider shows 0.4.
-				nitroSlider.value = (currTimeGlider / maxTimeGlider) - (runTime / maxTimeGlider);
+				nitroSlider.value = (currTimeNitro / maxTimeNitro) - (runTime / maxTimeNitro);
 			} else {
 				RemoveNitro ();
 				canvasSlider.SetActive (false);

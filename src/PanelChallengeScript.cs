@@ -92,30 +92,30 @@ public class PanelChallengeScript : MonoBehaviour {
 			allValid[0].SetActive(true);
 			slider.value = 11.7f;
 			StartCoroutine("Reward", 0);
-			var prompts = new [] {
+			var parameters = new [] {
 				new Parameter("boost", "shield")
 			};
-			if(!LanguageScript.chinese) FirebaseAnalytics.LogEvent("challenge_wood", prompts);
+			if(!LanguageScript.chinese) FirebaseAnalytics.LogEvent("challenge_wood", parameters);
 		}
 		if(timer >=1 && PlayerPrefs.GetInt("rewardIron", 0) == 0){
 			PlayerPrefs.SetInt("rewardIron", 1);
 			allValid[1].SetActive(true);
 			slider.value = 48.8f;
 			StartCoroutine("Reward", 1);
-			var prompts = new [] {
+			var parameters = new [] {
 				new Parameter("boost", "shield")
 			};
-			if(!LanguageScript.chinese) FirebaseAnalytics.LogEvent("challenge_iron", prompts);
+			if(!LanguageScript.chinese) FirebaseAnalytics.LogEvent("challenge_iron", parameters);
 		}
 		if(timer == 2 && PlayerPrefs.GetInt("rewardGold", 0) == 0){
 			PlayerPrefs.SetInt("rewardGold", 1);
 			allValid[2].SetActive(true);
 			slider.value = 100;
 			StartCoroutine("Reward", 2);
-			var prompts = new [] {
+			var parameters = new [] {
 				new Parameter("boost", "shield")
 			};
-			if(!LanguageScript.chinese) FirebaseAnalytics.LogEvent("challenge_gold", prompts);
+			if(!LanguageScript.chinese) FirebaseAnalytics.LogEvent("challenge_gold", parameters);
 		}
 
 		googlePlay.ShowMiniBoard(currLevel, LeaderboardTimeSpan.Daily, rankingPos, rankingName, rankingScore);
@@ -154,10 +154,10 @@ public class PanelChallengeScript : MonoBehaviour {
 	/// level reads them.
 	/// </summary>
 	public void LaunchChallenge(){
-		var prompts = new [] {
+		var parameters = new [] {
 			new Parameter("boost", "shield")
 		};
-		if(!LanguageScript.chinese) FirebaseAnalytics.LogEvent("challenge_launch", prompts);
+		if(!LanguageScript.chinese) FirebaseAnalytics.LogEvent("challenge_launch", parameters);
 
 		settings.lastLevel = currLevel;
 		settings.challenge = true;

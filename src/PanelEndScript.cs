@@ -370,11 +370,11 @@ public class PanelEndScript : MonoBehaviour {
 
     public void Share()
     {
-        Firebase.Analytics.Parameter[] SSParameters = {
+        Firebase.Analytics.Parameter[] shareParameters = {
                 new Firebase.Analytics.Parameter("from", "level"),
             };
 
-        Firebase.Analytics.FirebaseAnalytics.LogEvent("Share", SSParameters);
+        Firebase.Analytics.FirebaseAnalytics.LogEvent("Share", shareParameters);
         Prime31.EtceteraAndroid.shareWithNativeShareIntent(LanguageScript.GetLowerString(123) + " https://play.google.com/store/apps/details?id=com.velvador.lilkraken", 
             LanguageScript.GetLowerString(145), LanguageScript.GetLowerString(74));
     }

@@ -114,10 +114,10 @@ public class PanelShopScript : MonoBehaviour {
 			if(settings.MyDiamond >= 10){
 				settings.MyDiamond -= 10;
 				settings.MyGold += 500;
-				var prompts = new [] {
+				var parameters = new [] {
 					new Parameter ("from", "gold")
 				};
-				if(!LanguageScript.chinese) FirebaseAnalytics.LogEvent("emerald_gold_low", prompts);
+				if(!LanguageScript.chinese) FirebaseAnalytics.LogEvent("emerald_gold_low", parameters);
 			}else{
 				menuManager.GoShopGems();
 			}
@@ -127,10 +127,10 @@ public class PanelShopScript : MonoBehaviour {
 			if(settings.MyDiamond >= 80){
 				settings.MyDiamond -= 80;
 				settings.MyGold += 5000;
-				var prompts = new [] {
+				var parameters = new [] {
 					new Parameter ("from", "gold")
 				};
-				if(!LanguageScript.chinese) FirebaseAnalytics.LogEvent("emerald_gold_medium", prompts);
+				if(!LanguageScript.chinese) FirebaseAnalytics.LogEvent("emerald_gold_medium", parameters);
 			}else{
 				menuManager.GoShopGems();
 			}
@@ -139,10 +139,10 @@ public class PanelShopScript : MonoBehaviour {
 			if(settings.MyDiamond >= 700){
 				settings.MyDiamond -= 700;
 				settings.MyGold += 50000;
-				var prompts = new [] {
+				var parameters = new [] {
 					new Parameter ("from", "gold")
 				};
-				if(!LanguageScript.chinese) FirebaseAnalytics.LogEvent("emerald_gold_large", prompts);
+				if(!LanguageScript.chinese) FirebaseAnalytics.LogEvent("emerald_gold_large", parameters);
 			}else{
 				menuManager.GoShopGems();
 			}

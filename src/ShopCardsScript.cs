@@ -173,10 +173,10 @@ public class ShopCardsScript : MonoBehaviour {
 		OneCardScript.card tmpCard = OneCardScript.card.fly;
 
 		if(pos == 0){
-			int test = UnityEngine.Random.Range(0, 100);
-			if(test < 30){
+			int roll = UnityEngine.Random.Range(0, 100);
+			if(roll < 30){
 				tmpCard = OneCardScript.card.fly;
-			}else if(test < 60){
+			}else if(roll < 60){
 				tmpCard = OneCardScript.card.tnt;
 			}else{
 				tmpCard = OneCardScript.card.nitro;
@@ -187,17 +187,17 @@ public class ShopCardsScript : MonoBehaviour {
 		}
 
 		if(pos == 1){
-			int test = UnityEngine.Random.Range(0, 100);
+			int roll = UnityEngine.Random.Range(0, 100);
 
-			if(test < 29){
+			if(roll < 29){
 				tmpCard = OneCardScript.card.fly;
-			}else if(test < 57){
+			}else if(roll < 57){
 				tmpCard = OneCardScript.card.tnt;
-			}else if(test < 85){
+			}else if(roll < 85){
 				tmpCard = OneCardScript.card.nitro;
-			}else if(test < 90){
+			}else if(roll < 90){
 				tmpCard = OneCardScript.card.shield;
-			}else if(test < 95){
+			}else if(roll < 95){
 				tmpCard = OneCardScript.card.sleep;
 			}else{
 				tmpCard = OneCardScript.card.speed;
@@ -214,10 +214,10 @@ public class ShopCardsScript : MonoBehaviour {
 		}
 
 		if(pos == 2){
-			int test = UnityEngine.Random.Range(0, 100);
-			if(test < 30){
+			int roll = UnityEngine.Random.Range(0, 100);
+			if(roll < 30){
 				tmpCard = OneCardScript.card.shield;
-			}else if(test < 60){
+			}else if(roll < 60){
 				tmpCard = OneCardScript.card.sleep;
 			}else {
 				tmpCard = OneCardScript.card.speed;
