@@ -10,7 +10,6 @@ public class LoadingScreenScript : MonoBehaviour
 	public string name_scene;
 	public Text valuePercent;
 
-	private float new_value;
 	private float value;
 
     private string percent = "%";

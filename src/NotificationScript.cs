@@ -59,8 +59,6 @@ public class NotificationScript : MonoBehaviour
         notificationID_day3 = PlayerPrefs.GetInt("notificationID_day3", -1);
         notificationID_day7 = PlayerPrefs.GetInt("notificationID_day7", -1);
 
-        string textNotif = this.textNotif;
-        
         CancelAllNotifications();
 
         AndroidNotificationConfiguration config1 = new AndroidNotificationConfiguration(86400, "Kraken Land 🐙", "⭐ " + LanguageScript.GetLowerString(92), string.Empty)

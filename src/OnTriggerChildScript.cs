@@ -24,7 +24,7 @@ public class OnTriggerChildScript : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter (Collider other) {
 		if(other.tag == "Player"){
-			parentGo.SendMessage("" + nameFonction, 1);
+			parentGo.SendMessage(nameFonction, 1);
 		}
 	}
 }

@@ -246,7 +246,7 @@ public class PanelEndScript : MonoBehaviour {
             chestImg.sprite = Resources.Load<Sprite>("gold_close");
             chestShadow.sprite = Resources.Load<Sprite>("gold_close");
 
-            nbrRewardsText.text = "" + 3;
+            nbrRewardsText.text = "3";
 
             // lastChallenge stores 2, 1 or 0 for gold, iron or wood.
             if (settings.challenge)
@@ -287,7 +287,7 @@ public class PanelEndScript : MonoBehaviour {
             chestImg.sprite = Resources.Load<Sprite>("iron_close");
             chestShadow.sprite = Resources.Load<Sprite>("iron_close");
 
-            nbrRewardsText.text = "" + 2;
+            nbrRewardsText.text = "2";
 
             if (settings.challenge)
             {
@@ -308,7 +308,7 @@ public class PanelEndScript : MonoBehaviour {
             chestImg.sprite = Resources.Load<Sprite>("wood_close");
             chestShadow.sprite = Resources.Load<Sprite>("wood_close");
 
-            nbrRewardsText.text = "" + 1;
+            nbrRewardsText.text = "1";
 
             if (settings.challenge)
             {

@@ -79,7 +79,7 @@ public class ShopCardsScript : MonoBehaviour {
 		// Order matters: card 1 is drawn against firstCard and card 2 against secondCard.
 		ResetCard(0);
 		ResetCard(1);
-		ResetCard(2);;
+		ResetCard(2);
 
 
 		PlayerPrefs.SetInt("notifShop", 1);
