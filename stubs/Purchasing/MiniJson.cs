@@ -1,10 +1,10 @@
-// Stand-in for Prime31's MiniJson: decodes JSON (System.Text.Json) into Dictionary<string, object>,
+// Stand-in for Unity IAP's MiniJson: decodes JSON (System.Text.Json) into Dictionary<string, object>,
 // List<object>, string, double, bool and null; null for input that is not JSON.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
 
-namespace Prime31
+namespace UnityEngine.Purchasing
 {
 	public static class MiniJson
 	{
